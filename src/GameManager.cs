@@ -77,11 +77,11 @@ public class GameManager : MonoBehaviour
         if(Input.GetKey(KeyCode.W) || isAcceleratorPressed == true)
         {
             // The pedal is ignored until the first countdown ends. A negative speed is lifted just
-            // above zero so ChangeSpeed treats the run as moving.
+            // above zero so ChangeSpeed treats the run as moving, but not after a crash or while paused.
             if(!firstTime)
             {
                 IsAccelerated = true;
-                if(scrollSpeed < 0.0f)
+                if(scrollSpeed < 0.0f && !IsCarCollide)
                 {
                     scrollSpeed = 0.0001f;
                 }   
