@@ -28,6 +28,7 @@ namespace UnityEngine
             foreach (var g in GameObject.all.ToList()) g.Kill();
             scene = pending = null;
             quit = false;
+            now = clock = 0;
             routines.Clear();
             later.Clear();
             Time.timeScale = 1;
@@ -57,10 +58,10 @@ namespace UnityEngine
         {
             frame++;
             clock += 0.02;
-            Time.deltaTime = 0.02f * Time.timeScale;
-            now += Time.deltaTime;
+            now += 0.02 * Time.timeScale;
+            Time.deltaTime = (float)(0.02 * Time.timeScale);
             Time.time = (float)now;
-            foreach (var l in later.Where(l => l.at <= clock + 1e-9).ToList()) { later.Remove(l); l.action(); }
+            foreach (var l in later.Where(l => l.at <= clock + 1e-6).ToList()) { later.Remove(l); l.action(); }
             foreach (var b in Behaviours().Where(b => !b.awoken))
             {
                 b.awoken = true;
@@ -72,7 +73,7 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started)) Send(b, "Update");
             foreach (var r in routines.ToList())
                 if (!r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-                else if (r.frame < frame && now >= r.until - 1e-9 && !Step(r)) routines.Remove(r);
+                else if (r.frame < frame && now >= r.until - 1e-6 && !Step(r)) routines.Remove(r);
             foreach (var b in Behaviours().Where(b => b.started)) Send(b, "LateUpdate");
             foreach (var b in Behaviours().Where(b => b.started)) Send(b, "OnGUI");
             GUI.shown = GUI.drawn;
