@@ -128,12 +128,12 @@ namespace UnityEngine
         static void Physics()
         {
             var colliders = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
-            var now = new HashSet<(BoxCollider, BoxCollider)>();
+            var overlapping = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
-                    if (colliders[i].gameObject != colliders[j].gameObject && Overlap(colliders[i], colliders[j])) now.Add((colliders[i], colliders[j]));
-            var entered = now.Except(touching).ToList();
-            touching = now;
+                    if (colliders[i].gameObject != colliders[j].gameObject && Overlap(colliders[i], colliders[j])) overlapping.Add((colliders[i], colliders[j]));
+            var entered = overlapping.Except(touching).ToList();
+            touching = overlapping;
             foreach (var (a, b) in entered)
             {
                 bool trigger = a.isTrigger || b.isTrigger;
