@@ -94,10 +94,10 @@ public class MainMenuUIManager : MonoBehaviour
     {
         // Wheels must hold at least four objects. Each spins about its local X axis, scaled by
         // CarSpeed per second.
-        Wheels[0].transform.Rotate(Time.deltaTime * CarSpeed, Wheels[0].transform.rotation.y, Wheels[0].transform.rotation.z);// wheel Rotation logic
-        Wheels[1].transform.Rotate(Time.deltaTime * CarSpeed, Wheels[1].transform.rotation.y, Wheels[1].transform.rotation.z);// wheel Rotation logic
-        Wheels[2].transform.Rotate(Time.deltaTime * CarSpeed, Wheels[2].transform.rotation.y, Wheels[2].transform.rotation.z);// wheel Rotation logic
-        Wheels[3].transform.Rotate(Time.deltaTime * CarSpeed, Wheels[3].transform.rotation.y, Wheels[3].transform.rotation.z);// wheel Rotation logic
+        Wheels[0].transform.Rotate(Time.deltaTime * CarSpeed, 0, 0);// wheel Rotation logic
+        Wheels[1].transform.Rotate(Time.deltaTime * CarSpeed, 0, 0);// wheel Rotation logic
+        Wheels[2].transform.Rotate(Time.deltaTime * CarSpeed, 0, 0);// wheel Rotation logic
+        Wheels[3].transform.Rotate(Time.deltaTime * CarSpeed, 0, 0);// wheel Rotation logic
     }
     void OnEnable()
     {
