@@ -7,13 +7,13 @@ public class LoadingManager2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(WaitFor5Secs());
+        StartCoroutine(WaitFor2Secs());
     }
 
     /// <summary>
     /// Holds the loading screen two seconds, then fades into the main game.
     /// </summary>
-    IEnumerator WaitFor5Secs()
+    IEnumerator WaitFor2Secs()
     {
         yield return new WaitForSeconds(2.0f);
         Initiate.Fade("MainGame",Color.black, 1.0f);
