@@ -34,8 +34,8 @@ public class GameManager : MonoBehaviour
     public float scrollSpeed;
     public float previous;
     float test;
-    float KMh;
-    float KMh1;
+    float savedDistance;
+    float runDistance;
 
     /// <summary>
     /// scrollSpeed starts at -1, so nothing scrolls, scores or steers until the countdown in
@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        KMh = PlayerPrefs.GetFloat("TotalDistance");
+        savedDistance = PlayerPrefs.GetFloat("TotalDistance");
         ScoreInt1 = PlayerPrefs.GetInt("HighScore");
         firstTime = true;
         scrollSpeed = -1.0f;
@@ -68,10 +68,10 @@ public class GameManager : MonoBehaviour
         {
             // Distance grows by scrollSpeed each frame. The saved total is the value loaded in
             // Awake plus this run.
-            KMh1 += scrollSpeed;
-            PlayerPrefs.SetFloat("TotalDistance", KMh + KMh1);
+            runDistance += scrollSpeed;
+            PlayerPrefs.SetFloat("TotalDistance", savedDistance + runDistance);
             PlayerPrefs.Save();
-            Testing.text = " "+ KMh1.ToString("F2");
+            Testing.text = " "+ runDistance.ToString("F2");
         }
         
         if(Input.GetKey(KeyCode.W) || isAcceleratorPressed == true)
