@@ -189,7 +189,6 @@ public class MainMenuUIManager : MonoBehaviour
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty, currentStyle);
 
             string notification = "Please wait while processing your purchase...";
-            float width = notification.Length * 10;
 
             // Show purchase parsing notification
             float reducedBy = 768;
