@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, through the example's scenes and the stand-in's loop, then the rules they rest on.
+// One test a job of the game, through the example's scenes and the stand-in's loop, then the rules they rest on.
 public class JobTests : IDisposable
 {
     readonly string prefs = Path.GetTempFileName();
